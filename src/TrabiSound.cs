@@ -1,8 +1,8 @@
 /*
  * Loads two audio clips from an asset bundle, then on each Update call walks the audio sources
  * under three engine objects reached through itemdatabase.d. It replaces the clips named car03alap
- * and car03sound with the loaded ones. OnLoad must fill IdleSound before Update does anything,
- * because every swap is gated on that field being non-null. Each swap also writes fixed pitch
+ * and car03sound with the loaded ones. Each swap is gated on the clip that it writes being
+ * non-null, so OnLoad must fill that clip first. Each swap also writes fixed pitch
  * bounds and SMaxAlapRpm into the enginescript on the same game object.
  */
 using System;
@@ -16,7 +16,7 @@ namespace TrabiSound
     {
         /// <summary>
         /// Filled by OnLoad. It stays null if the bundle holds no AudioClip under that name, and
-        /// then Update skips every swap.
+        /// then Update skips the swaps to it.
         /// </summary>
         private AudioClip IdleSound = null;
         private AssetBundle yourbundle;
@@ -115,7 +115,7 @@ namespace TrabiSound
                     }
                     if (s.clip.name == "car03sound")
                     {
-                        if (this.IdleSound != null)
+                        if (this.RunSound != null)
                         {
                             s.clip = this.RunSound;
 
@@ -147,7 +147,7 @@ namespace TrabiSound
                     }
                     if (s.clip.name == "car03sound")
                     {
-                        if (this.IdleSound != null)
+                        if (this.RunSound != null)
                         {
                             s.clip = this.RunSound;
 
@@ -157,42 +157,40 @@ namespace TrabiSound
                         }
                     }
                 };
+            }
 
 
 
 
-                // This third pass sits inside the previous loop's body, so it runs once for each
-                // AudioSource found there. Each run applies the same swaps to the engine in
-                // gcar03kfull.
-                foreach (var e in itemdatabase.d.gcar03kfull.transform.Find("Slots/EngineSlot/Car03Engine").GetComponentsInChildren<AudioSource>())
+            // Third pass applies the same swaps to the engine in gcar03kfull.
+            foreach (var e in itemdatabase.d.gcar03kfull.transform.Find("Slots/EngineSlot/Car03Engine").GetComponentsInChildren<AudioSource>())
+            {
+                if (e != null)
                 {
-                    if (e != null)
+                    if (e.clip.name == "car03alap")
                     {
-                        if (e.clip.name == "car03alap")
+                        if (this.IdleSound != null)
                         {
-                            if (this.IdleSound != null)
-                            {
-                                e.clip = this.IdleSound;
+                            e.clip = this.IdleSound;
 
-                                e.gameObject.GetComponent<enginescript>().maxMotorPitch = 1.1f;
-                                e.gameObject.GetComponent<enginescript>().minMotorPitch = 0.2f;
-                                e.gameObject.GetComponent<enginescript>().SMaxAlapRpm = 30000f;
-                            }
-                        }
-                        if (e.clip.name == "car03sound")
-                        {
-                            if (this.IdleSound != null)
-                            {
-                                e.clip = this.RunSound;
-
-                                e.gameObject.GetComponent<enginescript>().maxMotorPitch = 1.1f;
-                                e.gameObject.GetComponent<enginescript>().minMotorPitch = 0.2f;
-                                e.gameObject.GetComponent<enginescript>().SMaxAlapRpm = 30000f;
-                            }
+                            e.gameObject.GetComponent<enginescript>().maxMotorPitch = 1.1f;
+                            e.gameObject.GetComponent<enginescript>().minMotorPitch = 0.2f;
+                            e.gameObject.GetComponent<enginescript>().SMaxAlapRpm = 30000f;
                         }
                     }
-                };
-            }
+                    if (e.clip.name == "car03sound")
+                    {
+                        if (this.RunSound != null)
+                        {
+                            e.clip = this.RunSound;
+
+                            e.gameObject.GetComponent<enginescript>().maxMotorPitch = 1.1f;
+                            e.gameObject.GetComponent<enginescript>().minMotorPitch = 0.2f;
+                            e.gameObject.GetComponent<enginescript>().SMaxAlapRpm = 30000f;
+                        }
+                    }
+                }
+            };
         }
 
         /// <summary>

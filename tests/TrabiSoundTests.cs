@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using TLDLoader;
 using UnityEngine;
@@ -51,5 +52,33 @@ public class TrabiSoundTests
             Assert.Equal(new[] { 1.1f, 0.2f, 30000f }, new[] { script.maxMotorPitch, script.minMotorPitch, script.SMaxAlapRpm });
         }
         Assert.Equal("horn", Clips(itemdatabase.d.gcar03engine)[2]);
+    }
+
+    [Fact]
+    public void RunSwapWaitsForTheRunClip()
+    {
+        LoadAssets.AssetsFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        Directory.CreateDirectory(Path.Combine(LoadAssets.AssetsFolder, "TrabiSound"));
+        using (ZipArchive zip = ZipFile.Open(Path.Combine(LoadAssets.AssetsFolder, "TrabiSound", "trabisound.unity3d"), ZipArchiveMode.Create))
+        {
+            zip.CreateEntry("car10Idle2.wav");
+        }
+        Mod mod = new TrabiSound.TrabiSound();
+        mod.OnLoad();
+        mod.Update();
+        mod.Update();
+
+        Assert.Equal(new[] { "car10Idle2", "car03sound", "horn" }, Clips(itemdatabase.d.gcar03engine));
+    }
+
+    [Fact]
+    public void ThirdEngineIsSwappedWhenTheSecondHasNoSources()
+    {
+        itemdatabase.d.gcar03full = Program.Car("gcar03full", "Slots/EngineSlot/Engine");
+        Mod mod = new TrabiSound.TrabiSound();
+        mod.OnLoad();
+        mod.Update();
+
+        Assert.Equal(new[] { "car10Idle2", "runengine" }, Clips(itemdatabase.d.gcar03kfull));
     }
 }
