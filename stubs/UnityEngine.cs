@@ -75,7 +75,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            T component = new T { name = this.name, gameObject = this };
+            T component = new T { gameObject = this };
             this.components.Add(component);
             return component;
         }
@@ -104,7 +104,7 @@ namespace UnityEngine
         /// </summary>
         public static AssetBundle LoadFromFile(string path)
         {
-            return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path), path = path } : null;
+            return File.Exists(path) ? new AssetBundle { path = path } : null;
         }
 
         /// <summary>
