@@ -124,7 +124,7 @@ namespace TrabiSound
                             s.gameObject.GetComponent<enginescript>().SMaxAlapRpm = 30000f;
                         }
                     }
-                };
+                }
 
             }
 
@@ -156,7 +156,7 @@ namespace TrabiSound
                             s.gameObject.GetComponent<enginescript>().SMaxAlapRpm = 30000f;
                         }
                     }
-                };
+                }
             }
 
 
@@ -190,7 +190,7 @@ namespace TrabiSound
                         }
                     }
                 }
-            };
+            }
         }
 
         /// <summary>
