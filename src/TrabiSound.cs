@@ -77,8 +77,8 @@ namespace TrabiSound
             {
                 yourbundle = LoadAssets.LoadBundle(this, "trabisound.unity3d");
                 // The as cast yields null instead of throwing when the asset is not an AudioClip.
-                this.IdleSound = (yourbundle.LoadAsset("car10Idle2.wav")) as AudioClip;
-                this.RunSound = (yourbundle.LoadAsset("runengine.wav")) as AudioClip;
+                this.IdleSound = yourbundle.LoadAsset("car10Idle2.wav") as AudioClip;
+                this.RunSound = yourbundle.LoadAsset("runengine.wav") as AudioClip;
 
             }
 
